@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using HibernatingRhinos.Profiler.Client.Model;
 using HibernatingRhinos.Profiler.Client.Model.Statements;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace HibernatingRhinos.Profiler.Client.Converters
 {

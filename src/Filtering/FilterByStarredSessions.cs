@@ -6,18 +6,18 @@ namespace HibernatingRhinos.Profiler.Client.Filtering
 	using System.Runtime.Serialization;
 	using System.Text;
 	using BackEnd;
-	using Reports;
+	using BackEnd.Reports;
 	using BackEnd.Bridge;
 	using Caliburn.Micro;
 	using CaliburnInfrastructure;
 	using Filters;
-	using Sessions;
-	using Shell;
-	using Statements;
+	using Model.Sessions;
+	using Model;
+	using Model.Statements;
 
 	[Serializable]
 	[View(typeof(FilterByStarredSessionsView))]
-	[Description("Starred [[sessions]]")]
+	[DisplayName("Starred [[sessions]]")]
 	public class FilterByStarredSessions : AbstractFilter
 	{
 		private readonly ApplicationModel applicationModel;

@@ -6,7 +6,7 @@ using System.Windows;
 using HibernatingRhinos.Profiler.Client.Model;
 using HibernatingRhinos.Profiler.Client.Model.Statements;
 using HibernatingRhinos.Profiler.Client.Views;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace HibernatingRhinos.Profiler.Client.Infrastructure
 {

@@ -7,7 +7,7 @@ using Caliburn.PresentationFramework.Filters;
 using HibernatingRhinos.Profiler.BackEnd.Extensions;
 using HibernatingRhinos.Profiler.Client.Tracking;
 using HibernatingRhinos.Profiler.Client.Views;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 
 namespace HibernatingRhinos.Profiler.Client.Model.Filtering
@@ -67,6 +67,7 @@ namespace HibernatingRhinos.Profiler.Client.Model.Filtering
 		{
 			// A fresh list is built on each opening. Changes reach the service only through Apply.
 			Filters = new ObservableCollection<IFilter>();
+			NotifyOfPropertyChange("Filters");
 			// HasNoFilters follows collection changes. HasInvalidFilter is raised by hand after
 			// each edit.
 			Filters.CollectionChanged += (s, e) => NotifyOfPropertyChange("HasNoFilters");

@@ -1,0 +1,7 @@
+namespace HibernatingRhinos.Profiler.BackEnd.Bridge
+{
+	public interface IBackendBridge
+	{
+		Notifications Notifications { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace HibernatingRhinos.Profiler.Client.Services
+{
+	public enum DiffStatus
+	{
+		Unchanged,
+		Added,
+		Removed,
+	}
+}

@@ -1,0 +1,7 @@
+namespace HibernatingRhinos.Profiler.Client.Services.QueryPlan
+{
+	public interface IShowPlanService
+	{
+		QueryPlanStep GetPlan();
+	}
+}
