@@ -51,6 +51,10 @@ namespace HibernatingRhinos.Profiler.BackEnd
 			{
 				// the listener was stopped
 			}
+			catch (ObjectDisposedException)
+			{
+				// the listener was stopped before it accepted again
+			}
 		}
 
 		private void Read(TcpClient client)
