@@ -59,12 +59,12 @@ namespace HibernatingRhinos.Profiler.Client.Views
 
 		private void EditFilters(object sender, RoutedEventArgs e)
 		{
-			new EditFiltersPresenter(new EditFiltersView { Owner = this }, applicationModel.TrackingService, filterService, ServiceLocator.Current).ShowDialog();
+			new EditFiltersPresenter(new EditFiltersView(), applicationModel.TrackingService, filterService, ServiceLocator.Current).ShowDialog();
 		}
 
 		private void EditSettings(object sender, RoutedEventArgs e)
 		{
-			new SettingsPresenter(new SettingsView { Owner = this }, UserSettings.Default).ShowDialog();
+			new SettingsPresenter(UserSettings.Default).ShowDialog();
 		}
 
 		private void ShowQueriesByMethod(object sender, RoutedEventArgs e)
