@@ -20,13 +20,13 @@ namespace HibernatingRhinos.Profiler.Client.Views
 	{
 		private readonly ApplicationModel applicationModel;
 		private readonly FilterServiceModel filterService;
-		private readonly IBackendBridge bridge;
+		private readonly QueriesByMethodModel queriesByMethod;
 
 		public MainWindow(ApplicationModel applicationModel, FilterServiceModel filterService, IBackendBridge bridge)
 		{
 			this.applicationModel = applicationModel;
 			this.filterService = filterService;
-			this.bridge = bridge;
+			queriesByMethod = new QueriesByMethodModel(bridge, filterService, applicationModel);
 			InitializeComponent();
 			Title = Profile.CurrentProfileDisplayName;
 			DataContext = applicationModel;
@@ -69,13 +69,14 @@ namespace HibernatingRhinos.Profiler.Client.Views
 
 		private void ShowQueriesByMethod(object sender, RoutedEventArgs e)
 		{
+			queriesByMethod.LoadQueries();
 			new Window
 				{
 					Title = "Queries by method",
 					Owner = this,
 					Width = 900,
 					Height = 500,
-					Content = new QueriesByMethodModel(bridge, filterService, applicationModel),
+					Content = queriesByMethod,
 				}.Show();
 		}
 	}
