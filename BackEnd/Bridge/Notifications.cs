@@ -18,6 +18,7 @@ namespace HibernatingRhinos.Profiler.BackEnd.Bridge
 		private readonly List<SessionSnapshot> sessions = new List<SessionSnapshot>();
 		private List<SessionSnapshot> newSessions = new List<SessionSnapshot>();
 		private List<StatementSnapshot> newStatements = new List<StatementSnapshot>();
+		private readonly HashSet<SessionSnapshot> closedAndReported = new HashSet<SessionSnapshot>();
 		private int sessionCount;
 
 		public Notifications(ProfilerConfiguration configuration)
@@ -94,11 +95,18 @@ namespace HibernatingRhinos.Profiler.BackEnd.Bridge
 			}
 		}
 
+		/// <summary>
+		/// Open sessions, and a closed one until the client has taken it and been handed its final
+		/// counts once, so a session that opens and closes within one tick still gets them.
+		/// </summary>
 		public IEnumerable<OpenSessionStatistics> GetOpenSessionStatistics()
 		{
 			lock (locker)
 			{
-				return sessions.Where(x => x.IsOpen)
+				var reported = sessions.Where(x => x.IsOpen || closedAndReported.Contains(x) == false).ToList();
+				foreach (var session in reported.Where(x => x.IsOpen == false && newSessions.Contains(x) == false))
+					closedAndReported.Add(session);
+				return reported
 					.Select(x => new OpenSessionStatistics
 						{
 							SessionId = x.Id,
@@ -138,6 +146,7 @@ namespace HibernatingRhinos.Profiler.BackEnd.Bridge
 			lock (locker)
 			{
 				sessions.RemoveAll(x => cleared.Contains(x.Id));
+				closedAndReported.RemoveWhere(x => cleared.Contains(x.Id));
 			}
 		}
 	}

@@ -89,17 +89,29 @@ namespace HibernatingRhinos.Profiler.Tests
 		}
 
 		[Fact]
-		public void ClosedSessionsHaveNoOpenStatisticsAndStatementsOfUnknownSessionsAreDropped()
+		public void ASessionClosedBeforeAnyTickShowsItsCountsAndStatementsOfUnknownSessionsAreDropped()
 		{
 			var bridge = new BackendBridge(new ProfilerConfiguration());
 			var id = Guid.NewGuid();
 			bridge.Notifications.OpenSession(id, "named", null);
+			bridge.Notifications.AddStatement(Statement(id, "select * from Orders"));
+			bridge.Notifications.AddStatement(new StatementSnapshot { SessionId = id, Text = "select * from Lines", RowCount = 5000 });
 			bridge.Notifications.AddStatement(Statement(Guid.NewGuid(), "select 1"));
 			bridge.Notifications.CloseSession(id);
+			var model = NewApplicationModel(bridge);
+			var sessionsPoller = new SessionsPoller(bridge, model);
+			var statisticsManager = new OpenSessionStatisticsManager(bridge, () => model.Navigator.Sessions.Items.ToArray());
 
-			Assert.Empty(bridge.Notifications.GetOpenSessionStatistics());
-			Assert.Equal("named", Assert.Single(bridge.Notifications.TakeNewSessions()).Name);
-			Assert.Empty(bridge.Notifications.TakeNewStatements());
+			// The statistics tick can come before the sessions tick has brought the session in.
+			statisticsManager.TimerTicked(null, EventArgs.Empty);
+			sessionsPoller.TimerTicked(null, EventArgs.Empty);
+			statisticsManager.TimerTicked(null, EventArgs.Empty);
+
+			var session = Assert.Single(model.Navigator.Sessions.Items);
+			Assert.Equal("named", session.Name);
+			Assert.Equal(2, session.Statements.Count);
+			Assert.Equal(2, session.Statistics.NumberOfStatements);
+			Assert.Equal(1, session.Statistics.NumberOfAlerts);
 		}
 
 		[Fact]
