@@ -318,7 +318,7 @@ namespace HibernatingRhinos.Profiler.Client.Model
 		{
 			// Only OK restarts; any other answer keeps running with the saved settings until the
 			// next start.
-			if (System.Windows.MessageBox.Show(messsage, "Restart the profiler") != MessageBoxResult.OK)
+			if (System.Windows.MessageBox.Show(messsage, "Restart the profiler", MessageBoxButton.OKCancel) != MessageBoxResult.OK)
 				return;
 			logger.Info(messsage);
 			var mainWindow = (MainWindow) Application.Current.MainWindow;
