@@ -11,8 +11,8 @@ namespace HibernatingRhinos.Profiler.Client.Commands
 		/// </summary>
 		public override bool CanExecute(object parameter)
 		{
-			var server = parameter as SessionModel;
-			return server != null && string.IsNullOrEmpty(server.Name) == false;
+			var session = parameter as SessionModel;
+			return session != null && string.IsNullOrEmpty(session.Name) == false;
 		}
 
 		public override void Execute(object parameter)

@@ -10,8 +10,8 @@ namespace HibernatingRhinos.Profiler.Client.Commands
 		/// </summary>
 		public override bool CanExecute(object parameter)
 		{
-			var server = parameter as SessionModel;
-			return server != null && string.IsNullOrEmpty(server.Url) == false;
+			var session = parameter as SessionModel;
+			return session != null && string.IsNullOrEmpty(session.Url) == false;
 		}
 
 		public override void Execute(object parameter)

@@ -18,11 +18,11 @@ namespace HibernatingRhinos.Profiler.Client.Infrastructure
 		/// </summary>
 		public static void InferViewsFromPresenters(ResourceDictionary resources)
 		{
-			Dictionary<Type, Type> viewsToPresenters = MatchPresentersToViews();
+			Dictionary<Type, Type> presentersToViews = MatchPresentersToViews();
 
-			foreach (var viewType in viewsToPresenters)
+			foreach (var presenterAndView in presentersToViews)
 			{
-				var dataTemplate = CreateDataTemplate(viewType.Value, viewType.Key);
+				var dataTemplate = CreateDataTemplate(presenterAndView.Value, presenterAndView.Key);
 				if (!resources.Contains(dataTemplate.DataTemplateKey))
 					resources.Add(dataTemplate.DataTemplateKey, dataTemplate);
 			}
@@ -36,37 +36,37 @@ namespace HibernatingRhinos.Profiler.Client.Infrastructure
 				.GetTypes()
 				.Where(type => type.FullName.StartsWith("HibernatingRhinos.Profiler.Client.Model") && type.IsAbstract == false);
 
-			var somePType = presenterTypes.FirstOrDefault();
+			var somePresenterType = presenterTypes.FirstOrDefault();
 			// Fails at startup when no candidate is found, rather than silently registering no
 			// templates.
-			if (somePType == null) throw new Exception("I expected to find some presenters");
+			if (somePresenterType == null) throw new Exception("I expected to find some presenters");
 
 			var viewTypes = Assembly.GetExecutingAssembly()
 				.GetTypes()
 				.Where(view => typeof (UIElement).IsAssignableFrom(view));
 
-			var viewToPresenter = new Dictionary<Type, Type>();
+			var presenterToView = new Dictionary<Type, Type>();
 			foreach (var view in viewTypes)
 			{
 				var presenter = GetPresenterForView(view, presenterTypes);
 				if(presenter == null)
 					continue;
 				// Keyed by presenter; two views mapping to the same presenter make Add throw.
-				viewToPresenter.Add(presenter, view);
+				presenterToView.Add(presenter, view);
 			}
-			return viewToPresenter;
+			return presenterToView;
 		}
 
 		private static Type GetPresenterForView(Type type, IEnumerable<Type> presenters)
 		{
 			// For a view named "SessionView" the accepted names are "SessionPresenter",
 			// "SessionModel" and "Session"; the first match in assembly order wins.
-			String presenterType = type.Name.Replace("View", "Presenter");
+			String presenterName = type.Name.Replace("View", "Presenter");
 			String modelName = type.Name.Replace("View", "Model");
 			String storeName = type.Name.Replace("View", "");
 
 			var presenterForView = presenters
-				.Where(p => p.Name == presenterType || p.Name == modelName || p.Name == storeName)
+				.Where(p => p.Name == presenterName || p.Name == modelName || p.Name == storeName)
 				.FirstOrDefault();
 
 			return presenterForView;
