@@ -99,8 +99,8 @@ namespace HibernatingRhinos.Profiler.Client.Filtering
 			var statement = snapshot as StatementModel;
 			if (statement != null)
 			{
-				IFilterableSessionSnapshot result = applicationModel.Navigator.Sessions.Items.FirstOrDefault(
-						x => x.Id.Equals(statement.SessionId)) as IFilterableSessionSnapshot;
+				var result = applicationModel.Navigator.Sessions.Items.FirstOrDefault(
+						x => x.Id.Equals(statement.SessionId));
 
 				// A statement whose session is no longer in the navigator is kept.
 				return result == null || IsValidSession(result);
@@ -114,9 +114,6 @@ namespace HibernatingRhinos.Profiler.Client.Filtering
 					.RelatedSessions
 					.Select(rss => applicationModel.Navigator.Sessions.Items.FirstOrDefault(x => x.Id.Equals(rss.SessionId)))
 					.Where(sessionModel => sessionModel != null)
-					.ToList()
-					.Where(x => x is IFilterableSessionSnapshot)
-					.Cast<IFilterableSessionSnapshot>()
 					.Select(IsValidSession)
 					.Any(result => result);
 			}

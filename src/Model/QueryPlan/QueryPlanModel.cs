@@ -145,9 +145,7 @@ namespace HibernatingRhinos.Profiler.Client.Model.QueryPlan
                 {
                     if (connection.State != System.Data.ConnectionState.Open)
                         connection.Open();
-                        // GetPlan runs whether or not the connection was already open. Only Open
-                        // is conditional.
-                        root = service.GetPlan();
+                    root = service.GetPlan();
                 }
                 catch(Exception e)
                 {
